@@ -74,7 +74,7 @@ public class CarUserControl : MonoBehaviour
         // pass the input to the car!
         car.Move(h, v);
 
-        Debug.Log("car velo:" + ((int) (car.velo*209)).ToString());
+        Debug.Log("car velo:" + (int) (car.velo*209));
     }
 
     void OnCollisionEnter(Collision col)
