@@ -12,8 +12,8 @@ public class CarUserControl : MonoBehaviour
     private Rigidbody coll;
     public GameObject gameEnd;
     private bool isHit;
-    private AudioSource[] sound;
-    private AudioSource sounds;
+    private AudioSource[] sources;
+    private AudioSource crashSound;
 
     private float h;
     private float v;
@@ -26,9 +26,9 @@ public class CarUserControl : MonoBehaviour
 
     private void Start()
     {
-        sound = GetComponents<AudioSource>();
+        sources = GetComponents<AudioSource>();
         // Uses the second AudioSource on this object, so at least two must be attached.
-        sounds = sound[1];
+        crashSound = sources[1];
     }
 
     private void Update()
@@ -151,7 +151,7 @@ public class CarUserControl : MonoBehaviour
     public IEnumerator Vibrate()
     {
         Handheld.Vibrate();
-        sounds.Play();
+        crashSound.Play();
         yield return null;
     }
 
