@@ -1,4 +1,4 @@
-// Stand-ins for the Unity engine and its standard assets' input, not rebuilt here: what the game calls.
+// Stand-ins for Unity and its standard assets' input, not rebuilt here: what the game calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
