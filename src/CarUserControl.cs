@@ -91,22 +91,22 @@ public class CarUserControl : MonoBehaviour
             // silently stops these timers.
             Invoke("StopHitEffect", 1f);
 
-            int hp = 20;
+            int damage = 20;
 
             // velo*209 is the same speed scale that FixedUpdate logs; e.g. velo 0.5 gives 104,
             // which costs 60.
             if ((int) (car.velo*209) > 120)
             {
-                hp = 100;
+                damage = 100;
             }
             else if ((int) (car.velo*209) > 80)
             {
-                hp = 60;
+                damage = 60;
             }
 
             // Health is clamped at zero rather than going negative, so the exact health == 0f
             // check in FixedUpdate can fire.
-            car.health = car.health > hp ? car.health - hp : 0f;
+            car.health = car.health > damage ? car.health - damage : 0f;
 
             // If the other car is more than 2.7 ahead in z, it counts as a front hit; otherwise
             // the x offset picks the right or left spark.
@@ -132,18 +132,18 @@ public class CarUserControl : MonoBehaviour
         if (col.collider.name.Contains("Side"))
         {
             // A side hit costs at most half of a car hit at the same speed.
-            int hp = 10;
+            int damage = 10;
 
             if ((int) (car.velo*209) > 120)
             {
-                hp = 40;
+                damage = 40;
             }
             else if ((int) (car.velo*209) > 80)
             {
-                hp = 20;
+                damage = 20;
             }
 
-            car.health = car.health > hp ? car.health - hp : 0f;
+            car.health = car.health > damage ? car.health - damage : 0f;
             StartCoroutine("Vibrate");
         }
     }
